@@ -130,7 +130,10 @@ namespace AlarmClock
 		public ISchedule Schedule
 		{
 			get { return schedule; }
-			set { schedule = value; }
+			set {
+				schedule = value;
+				schedule.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(schedule_PropertyChanged);
+			}
 		}
 
         public string Description 

@@ -1,0 +1,6 @@
+namespace AlarmClock.Classes
+{
+	public abstract class AbstractNextAlarm
+	{
+	}
+}
