@@ -161,6 +161,7 @@ namespace AlarmClock
 			}
 		}
 
+        [field: NonSerialized]
         private event System.ComponentModel.PropertyChangedEventHandler propertyChanged;
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged

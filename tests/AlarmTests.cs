@@ -56,10 +56,11 @@ public class AlarmTests
 	public void ScheduleChangesAreStillNotifiedAfterACancelledEdit()
 	{
 		Alarm alarm = AlarmAt(Noon);
-		alarm.BeginEdit();
-		alarm.CancelEdit();
 		List<string> names = new List<string>();
 		alarm.PropertyChanged += (sender, e) => names.Add(e.PropertyName);
+		alarm.BeginEdit();
+		alarm.CancelEdit();
+		names.Clear();
 		((SingleTimeSchedule)alarm.Schedule).AlarmTime = Noon.AddHours(1);
 		Assert.Equal(new[] { "Description" }, names);
 	}
