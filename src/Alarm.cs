@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using System.Xml.Serialization;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using AlarmClock.Classes;

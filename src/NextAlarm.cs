@@ -1,8 +1,6 @@
 using System;
 
-using AlarmClock;
 using AlarmClock.Classes;
-using System.Windows.Forms;
 
 namespace AlarmClock
 {

@@ -1,7 +1,5 @@
 using System;
 
-using System.ComponentModel;
-
 namespace AlarmClock.Classes
 {
     public interface ISchedule : System.ComponentModel.INotifyPropertyChanged
